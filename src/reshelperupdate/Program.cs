@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Net;
 using System.Windows.Forms;
 using System.Security.Cryptography;
+using System.Configuration;
 
 namespace reshelperupdate
 {
@@ -20,8 +21,8 @@ namespace reshelperupdate
 
         static void Main(string[] args)
         {
-            exeurl    = URLORG + exename; 
-            exeurlcdn = URLCDN + exename; 
+            exeurl    = (ConfigurationManager.AppSettings["URLORG"] ?? URLORG) + exename; 
+            exeurlcdn = (ConfigurationManager.AppSettings["URLCDN"] ?? URLCDN) + exename; 
             
             exePath = System.Windows.Forms.Application.StartupPath;
             string filepath = Path.Combine(exePath, exename);
