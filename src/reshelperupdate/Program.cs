@@ -10,8 +10,8 @@ namespace reshelperupdate
 {
     class Program
     {
-        public const string URLORG = "http://res.origin.example/res/loginexeweb/";
-        public const string URLCDN = "http://res.cdn.example/res/loginexeweb/";
+        public const string URLORG = "https://res.origin.example/res/loginexeweb/";
+        public const string URLCDN = "https://res.cdn.example/res/loginexeweb/";
         public const string ZSJXNAME = "xyjhelper.exe";
 
         public static string exeurl = null;
