@@ -12,12 +12,12 @@ namespace reshelperupdate
     {
         public const string URLORG = "https://res.origin.example/res/loginexeweb/";
         public const string URLCDN = "https://res.cdn.example/res/loginexeweb/";
-        public const string ZSJXNAME = "xyjhelper.exe";
+        public const string HELPERNAME = "xyjhelper.exe";
 
         public static string exeurl = null;
         public static string exeurlcdn = null;
         public static string exePath = "";
-        public static string exename = ZSJXNAME;
+        public static string exename = HELPERNAME;
 
         static void Main(string[] args)
         {
