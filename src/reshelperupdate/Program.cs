@@ -38,7 +38,7 @@ namespace reshelperupdate
                 {
                     data = client.DownloadData(exeurlcdn);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     data = null;
                 }
@@ -57,7 +57,7 @@ namespace reshelperupdate
                     File.WriteAllBytes(filepath, data);
                 }              
             }
-            catch(Exception ex)
+            catch(Exception)
             { 
             }
 
